@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using AlteRix.Wpf.DiagramDesigner;
 
 namespace AlteRix.Wpf.Block.Core.Controls
 {
@@ -117,10 +116,10 @@ namespace AlteRix.Wpf.Block.Core.Controls
             pen.Thickness = this.BorderThickness.Left;
 
 
-            // The outline's size comes from the minimum values and the child's desired size, not
-            // from the arranged size.
-            Geometry borderGeometry = CreateBorderGeometry(Math.Max(Minwidth, Child == null ? (0 + padding.Left + padding.Right) : Child.DesiredSize.Width),
-                                                           Math.Max(Minheight, Child == null ? (0 + padding.Top + padding.Bottom) : Child.DesiredSize.Height));
+            // The outline's size comes from the minimum values and the child's desired size plus
+            // the padding, as in MeasureOverride, not from the arranged size.
+            Geometry borderGeometry = CreateBorderGeometry(Math.Max(Minwidth, (Child == null ? 0 : Child.DesiredSize.Width) + padding.Left + padding.Right),
+                                                           Math.Max(Minheight, (Child == null ? 0 : Child.DesiredSize.Height) + padding.Top + padding.Bottom));
 
             Brush fillorder = this.CreateFillBrush();
 
@@ -132,7 +131,7 @@ namespace AlteRix.Wpf.Block.Core.Controls
 
         /// <summary>
         /// Builds a closed hexagon whose left and right ends come to a point at mid-height, each
-        /// point set in by h / 2 + 1 from the ends. For w = 100, h = 30 the corners run (0,16),
+        /// point set in by h / 2 + 1 from the ends. For w = 100, h = 30 the corners run (0,15),
         /// (16,0), (84,0), (100,15), (84,30), (16,30). The top and bottom edges only run left to
         /// right while w &gt; h + 2.
         /// </summary>
@@ -142,7 +141,7 @@ namespace AlteRix.Wpf.Block.Core.Controls
             pathFigure.IsClosed = true;
             // The figure is closed, so the last edge runs from (h / 2 + 1, h) back to this start
             // point and needs no segment of its own.
-            pathFigure.StartPoint = new Point(0, h / 2 + 1);
+            pathFigure.StartPoint = new Point(0, h / 2);
 
             LineSegment line = new LineSegment()
             {

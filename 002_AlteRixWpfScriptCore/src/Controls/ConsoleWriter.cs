@@ -45,25 +45,41 @@ public class ConsoleWriterCenter
     {
         // Snapshot with ToList so a listener that closes itself inside its callback does not
         // change the collection mid-loop.
-        var actions= _writeActions.Where(e => e.Write is not null).ToList();
+        var actions= _writeActions.Where(e => e.Write is not null || e.WriteCallerInfo is not null).ToList();
+        Helpers.CallerMethodInfo? methodInfo = null;
         foreach (var action in actions)
         {
-            // Listeners registered only with a caller-info callback have no Write, so the filter
-            // above already skips them here.
+            // Listeners registered only with a caller-info callback have no Write: they get the
+            // text with the caller, looked up once and only when such a listener accepts it.
             if (action?.Predicate(value) == true)
             {
-                action.Write(value);
+                if (action.Write is not null)
+                {
+                    action.Write(value);
+                    continue;
+                }
+                // Depth 4 from here: ConsoleWriter.Write, the console's synchronised writer,
+                // Console.Write, then the caller.
+                methodInfo ??= Helpers.ClassHelper.GetMethodInfo(4);
+                action.WriteCallerInfo!(value, methodInfo?.FileName, methodInfo?.MethodName, methodInfo?.LineNumber ?? 0);
             }
         }
     }
     public void WriteLine(string value)
     {
-        var actions =_writeActions.Where(e => e.WriteLine is not null).ToList();
+        var actions =_writeActions.Where(e => e.WriteLine is not null || e.WriteCallerInfo is not null).ToList();
+        Helpers.CallerMethodInfo? methodInfo = null;
         foreach (var action in actions)
         {
             if (action?.Predicate(value) == true)
             {
-                action.WriteLine(value);
+                if (action.WriteLine is not null)
+                {
+                    action.WriteLine(value);
+                    continue;
+                }
+                methodInfo ??= Helpers.ClassHelper.GetMethodInfo(4);
+                action.WriteCallerInfo!(value, methodInfo?.FileName, methodInfo?.MethodName, methodInfo?.LineNumber ?? 0);
             }
         }
     }
