@@ -25,6 +25,15 @@ public class ConsoleWriterTests : IDisposable
 
     private static int Line([CallerLineNumber] int line = 0) => line;
 
+    private static void AssertOneReportFrom(List<(string, string, string, int)> got, string method, int line)
+    {
+        var (text, file, reportedMethod, reportedLine) = Assert.Single(got);
+        Assert.Equal("hello", text);
+        Assert.EndsWith(nameof(ConsoleWriterTests) + ".cs", file);
+        Assert.Equal(method, reportedMethod);
+        Assert.Equal(line, reportedLine);
+    }
+
     [Fact]
     public void Hub_HandsWriteAndWriteLineToListenersThatAcceptTheText()
     {
@@ -64,11 +73,7 @@ public class ConsoleWriterTests : IDisposable
 
         Console.WriteLine("hello"); var line = Line();
 
-        var (text, file, method, reported) = Assert.Single(got);
-        Assert.Equal("hello", text);
-        Assert.EndsWith(nameof(ConsoleWriterTests) + ".cs", file);
-        Assert.Equal(nameof(ConsoleWriter_WithCallerInfo_ReportsTheCallOfConsole), method);
-        Assert.Equal(line, reported);
+        AssertOneReportFrom(got, nameof(ConsoleWriter_WithCallerInfo_ReportsTheCallOfConsole), line);
     }
 
     [Fact]
@@ -80,11 +85,7 @@ public class ConsoleWriterTests : IDisposable
         Console.Write("refused");
         Console.Write("hello"); var line = Line();
 
-        var (text, file, method, reported) = Assert.Single(got);
-        Assert.Equal("hello", text);
-        Assert.EndsWith(nameof(ConsoleWriterTests) + ".cs", file);
-        Assert.Equal(nameof(Hub_CallerInfoListener_GetsAcceptedTextWithTheCaller), method);
-        Assert.Equal(line, reported);
+        AssertOneReportFrom(got, nameof(Hub_CallerInfoListener_GetsAcceptedTextWithTheCaller), line);
     }
 
     [Fact]
