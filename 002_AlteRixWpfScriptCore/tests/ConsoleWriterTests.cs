@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using AlteRix.Wpf.Script.Core.Controls;
 using Xunit;
 
@@ -50,6 +51,21 @@ public class ConsoleWriterTests : IDisposable
         Assert.Equal(new[] { "a" }, writes);
         Assert.Equal(new[] { "b", "c" }, writeLines);
         Assert.Equal(new[] { "a", "b", "refused" }, both);
+    }
+
+    [Fact]
+    public void Hub_WritesWhileAnotherThreadAddsAndClosesListeners()
+    {
+        var adding = Task.Run(() =>
+        {
+            for (var i = 0; i < 20000; i++)
+                ConsoleWriterCenter.Instance.Add(_ => { }).Dispose();
+        });
+
+        while (!adding.IsCompleted)
+            Console.WriteLine("x");
+
+        adding.Wait();
     }
 
     [Fact]

@@ -44,8 +44,11 @@ public class ConsoleWriterCenter
     public void Write(string value)
     {
         // Snapshot with ToList so a listener that closes itself inside its callback does not
-        // change the collection mid-loop.
-        var actions= _writeActions.Where(e => e.Write is not null || e.WriteCallerInfo is not null).ToList();
+        // change the collection mid-loop; the snapshot is taken under the collection's lock, as
+        // its enumerator is not, so listeners added or closed on other threads cannot break it.
+        List<WriteAction> actions;
+        lock (_writeActions.SyncRoot)
+            actions= _writeActions.Where(e => e.Write is not null || e.WriteCallerInfo is not null).ToList();
         Helpers.CallerMethodInfo? methodInfo = null;
         foreach (var action in actions)
         {
@@ -67,7 +70,9 @@ public class ConsoleWriterCenter
     }
     public void WriteLine(string value)
     {
-        var actions =_writeActions.Where(e => e.WriteLine is not null || e.WriteCallerInfo is not null).ToList();
+        List<WriteAction> actions;
+        lock (_writeActions.SyncRoot)
+            actions =_writeActions.Where(e => e.WriteLine is not null || e.WriteCallerInfo is not null).ToList();
         Helpers.CallerMethodInfo? methodInfo = null;
         foreach (var action in actions)
         {
