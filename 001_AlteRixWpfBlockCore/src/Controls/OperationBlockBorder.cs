@@ -121,12 +121,10 @@ namespace AlteRix.Wpf.Block.Core.Controls
             Geometry borderGeometry = CreateBorderGeometry(Math.Max(Minwidth, (Child == null ? 0 : Child.DesiredSize.Width) + padding.Left + padding.Right),
                                                            Math.Max(Minheight, (Child == null ? 0 : Child.DesiredSize.Height) + padding.Top + padding.Bottom));
 
-            Brush fillorder = this.CreateFillBrush();
+            Brush fillBrush = this.CreateFillBrush();
 
-            GuidelineSet guides = new GuidelineSet();
-
-            drawingContext.PushGuidelineSet(guides);
-            drawingContext.DrawGeometry(fillorder, pen, borderGeometry);
+            drawingContext.PushGuidelineSet(new GuidelineSet());
+            drawingContext.DrawGeometry(fillBrush, pen, borderGeometry);
         }
 
         /// <summary>

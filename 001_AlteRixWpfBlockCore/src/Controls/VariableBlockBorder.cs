@@ -79,8 +79,7 @@ namespace AlteRix.Wpf.Block.Core.Controls
 
             var geometry = CreateGeometry(width, height);
             var brush = CreateFillBrush();
-            var gl = new GuidelineSet();
-            drawingContext.PushGuidelineSet(gl);
+            drawingContext.PushGuidelineSet(new GuidelineSet());
             drawingContext.DrawGeometry(brush, pen, geometry);
         }
         private Geometry CreateGeometry(double width, double height)
@@ -88,22 +87,22 @@ namespace AlteRix.Wpf.Block.Core.Controls
             var path = new PathFigure();
             path.IsClosed = true;
             path.StartPoint = new Point(height / 2, 0);
-            var liner = new LineSegment() { Point = new Point(width - height / 2, 0) };
-            path.Segments.Add(liner);
+            var line1 = new LineSegment() { Point = new Point(width - height / 2, 0) };
+            path.Segments.Add(line1);
 
             var arc1 = new ArcSegment() { Size = new Size(height / 2, height / 2), SweepDirection = SweepDirection.Clockwise, Point = new Point(width - height / 2, height) };
             path.Segments.Add(arc1);
 
-            var liner2 = new LineSegment() { Point = new Point(height / 2, height) };
-            path.Segments.Add(liner2);
+            var line2 = new LineSegment() { Point = new Point(height / 2, height) };
+            path.Segments.Add(line2);
 
             var arc2 = new ArcSegment() { Size = new Size(height / 2, height / 2), SweepDirection = SweepDirection.Clockwise, Point = new Point(height / 2, 0) };
             path.Segments.Add(arc2);
 
-            var cache = new PathGeometry();
+            var geometry = new PathGeometry();
 
-            cache.Figures.Add(path);
-            return cache;
+            geometry.Figures.Add(path);
+            return geometry;
         }
     }
 }
