@@ -160,7 +160,7 @@ public class ConsoleWriter : TextWriter
         // used.
         if (_writeCallerInfo is not null)
         {
-            TemplateMethod(value);
+            WriteWithCallerInfo(value);
             return;
         }
         _write!.Invoke(value);
@@ -169,13 +169,13 @@ public class ConsoleWriter : TextWriter
     {
         if (_writeCallerInfo is not null)
         {
-            TemplateMethod(value);
+            WriteWithCallerInfo(value);
             return;
         }
         _writeLine!.Invoke(value);
     }
 
-    private void TemplateMethod(string value)
+    private void WriteWithCallerInfo(string value)
     {
         // The depth of 4 counts the frames from the user's Console call down through this writer,
         // so changing the call chain here shifts which caller is reported.
