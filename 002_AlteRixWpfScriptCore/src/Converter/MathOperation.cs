@@ -2,14 +2,12 @@ namespace AlteRix.Wpf.Script.Core.Converter;
 
 /// <summary>
 /// 数学运算符
+/// Operators that a value converter can apply.
 /// </summary>
 public enum MathOperation
 {
     Add, //+
     Subtract, //-
     Multiply, //* 
-    /// <summary>
-    /// Operators that a value converter can apply.
-    /// </summary>
-    Divide   ///
+    Divide // /
 }
